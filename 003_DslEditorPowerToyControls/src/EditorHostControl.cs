@@ -238,7 +238,7 @@ namespace DslEditorPowerToy.Controls
 		}
 
 		/// <summary>
-		/// The first definition in dictionary order becomes active. Enumeration order of a
+		/// The first definition (in dictionary order) that has a control becomes active. Enumeration order of a
 		/// Dictionary is not guaranteed to match discovery order.
 		/// </summary>
 		private void InitialiseEditorUI()
@@ -250,13 +250,11 @@ namespace DslEditorPowerToy.Controls
 				{
 					HostedEditor hostedEditor = new HostedEditor(kvp.Value.Id, kvp.Value.Control, kvp.Value.Caption, kvp.Value.Image);
 					leafedEditorHost.AddEditor(hostedEditor);
-				}
-				// Activation happens even when the first definition had no control and so was
-				// never added, in which case the inner host throws for the unknown id.
-				if (makeCurrent)
-				{
-					leafedEditorHost.ActivateEditor(kvp.Value.Id);
-					makeCurrent = false;
+					if (makeCurrent)
+					{
+						leafedEditorHost.ActivateEditor(kvp.Value.Id);
+						makeCurrent = false;
+					}
 				}
 			}
 		}

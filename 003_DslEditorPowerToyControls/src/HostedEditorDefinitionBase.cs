@@ -86,12 +86,12 @@ namespace DslEditorPowerToy.Controls
         private Bitmap EnsureImageIcon(Bitmap image)
         {
             // Crops the top-left 16x16 region so every icon has the same size. For example, a
-            // 32x32 bitmap yields its top-left 16x16 quarter. When neither side reaches 16, the
-            // image is returned unchanged.
+            // 32x32 bitmap yields its top-left 16x16 quarter. When either side is shorter than 16,
+            // the image is returned unchanged.
             if (null != image)
             {
                 Rectangle rectangle = new Rectangle(0, 0, 16, 16);
-                if ((rectangle.Right <= image.Width) || (rectangle.Bottom <= image.Height))
+                if ((rectangle.Right <= image.Width) && (rectangle.Bottom <= image.Height))
                 {
                     return image.Clone(rectangle, System.Drawing.Imaging.PixelFormat.Undefined);
                 }

@@ -158,9 +158,9 @@ namespace DslEditorPowerToy.Installers
     [RunInstaller(false)]
     public class ResetVsInstaller : Installer
     {
-        private const string DevEnv_ProcessName = "devenv.exe";
+        private const string DevEnv_ProcessName = "devenv";
         private const string DevEnv_Executable = "devenv.com";
-        private const string DevEnv_CommandLineFormat = "/rt {0}/setup";
+        private const string DevEnv_CommandLineFormat = "/rootsuffix {0}/setup";
     
         public ResetVsInstaller() : base()
         {
@@ -233,9 +233,7 @@ namespace DslEditorPowerToy.Installers
                 return;
             }
 
-            // GetProcessesByName matches names without the extension, so "devenv.exe" is not
-            // expected to match a running "devenv" process and this check may not detect Visual
-            // Studio.
+            // GetProcessesByName takes the name without its extension.
             if (Process.GetProcessesByName(DevEnv_ProcessName).Length != 0)
             {
                 throw new InvalidOperationException(Resources.VisualStudioProcessRunning);
