@@ -133,8 +133,8 @@ namespace DslEditorPowerToy.Recipes.Actions
 
                 // Reference to selection start
                 EditPoint selStart = null;
-                // Reference to selection end
-                EditPoint selEnd = null;
+                // Ranges of the match's tagged subexpressions
+                TextRanges selEnd = null;
 
                 // Escape the user provided expression to be sure it will be properly interpreted
                 string pattern = Regex.Escape((string)Evaluate(Regex.Unescape(_searchExpression)));
@@ -172,8 +172,7 @@ namespace DslEditorPowerToy.Recipes.Actions
                     // them through ref.
                     selStart = null;
                     selEnd = null;
-                    // Later searches drop the hidden-text option used by the first search.
-                    foundMatch = ep.FindPattern(pattern, (int)vsFindOptions.vsFindOptionsRegularExpression, ref selStart, ref selEnd);
+                    foundMatch = ep.FindPattern(pattern, (int)options, ref selStart, ref selEnd);
                 } while (foundMatch);
 
                 
@@ -208,8 +207,7 @@ namespace DslEditorPowerToy.Recipes.Actions
         /// </summary>
         protected override void ValidateParameters()
         {
-            // The parameter names reported here are "Project", "TargetFilePath" and "SearchText";
-            // the search expression is reported as "SearchText".
+            // The parameter names reported here are "Project", "TargetFilePath" and "SearchExpression".
             if (null == _project)
                 throw new ArgumentNullException("Project");
 
@@ -219,9 +217,9 @@ namespace DslEditorPowerToy.Recipes.Actions
                 throw new ArgumentOutOfRangeException("TargetFilePath");
 
             if (null == _searchExpression)
-                throw new ArgumentNullException("SearchText");
+                throw new ArgumentNullException("SearchExpression");
             if (0 == _searchExpression.Length)
-                throw new ArgumentOutOfRangeException("SearchText");
+                throw new ArgumentOutOfRangeException("SearchExpression");
         }
 
         /// <summary>
