@@ -109,7 +109,7 @@ namespace DslEditorPowerToy.Recipes.ValueProviders
             // entirely. For example, C:\Proj\A.csproj with the folder "Gen" gives C:\Proj\Gen.
             string folderPath = (string)GetArgumentValue(_folderArgumentName);
 
-            return Path.Combine(projectPath, folderPath);
+            return Path.Combine(projectPath, folderPath ?? string.Empty);
         }
     }
 }
