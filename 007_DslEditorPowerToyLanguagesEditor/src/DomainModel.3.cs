@@ -745,6 +745,17 @@ namespace  DslEditorPowerToy.Languages.EditorConfiguration
 		}
 		
 		/// <summary>
+		/// Looks up a localized string similar to Add new Dsl editor into the diagram.
+		/// </summary>
+		internal static string Transaction_AddNewDslEditor
+		{
+			get
+			{
+				return ResourceManager.GetString("Transaction_AddNewDslEditor", resourceCulture);
+			}
+		}
+		
+		/// <summary>
 		/// Looks up a localized string similar to Forcing property updates..
 		/// </summary>
 		internal static string Transaction_ForcePropertyUpdate

@@ -601,13 +601,13 @@ namespace DslEditorPowerToy.Languages.EditorConfiguration
 				// when an exception is thrown, rolls the change back.
 				using (global::Microsoft.VisualStudio.Modeling.Transaction tx = this.Store.TransactionManager.BeginTransaction(Resources.Transaction_UpdateDefaultNavigation))
 				{
-					// Only two transitions move the navigation: Language to Designer selects
-					// Right, and Designer to ToolWindow selects Bottom. Every other transition,
-					// including going back the other way, leaves NavigationStyle as it is.
-					if (EditorHostStyle.Language == oldValue && EditorHostStyle.Designer == newValue)
-						dslDomain.NavigationStyle = DslEditorPowerToy.Controls.NavigationOrientationStyle.Right;
+					// Only two transitions move the navigation: ToolWindow to Designer selects
+					// Vertical, and Designer to ToolWindow selects HorizontalTabsBottom. Every other
+					// transition leaves NavigationStyle as it is.
+					if (EditorHostStyle.ToolWindow == oldValue && EditorHostStyle.Designer == newValue)
+						dslDomain.NavigationStyle = DslEditorPowerToy.Controls.NavigationOrientationStyle.Vertical;
 					if (EditorHostStyle.Designer == oldValue && EditorHostStyle.ToolWindow == newValue)
-						dslDomain.NavigationStyle = DslEditorPowerToy.Controls.NavigationOrientationStyle.Bottom;
+						dslDomain.NavigationStyle = DslEditorPowerToy.Controls.NavigationOrientationStyle.HorizontalTabsBottom;
 					
 					// The commit runs even when neither transition matched, so an empty
 					// transaction is committed in that case.
