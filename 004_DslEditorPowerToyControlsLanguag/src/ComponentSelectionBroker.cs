@@ -74,10 +74,9 @@ namespace DslEditorPowerToy.Controls.Languages
                 ((flags & SelectedObjectsFlag) == SelectedObjectsFlag))
             {
                 IList collection = _selectedItems;
-                // The whole list is copied from index 0, so the caller's array must hold at least
-                // as many entries as are stored. A request for more than are stored leaves the
-                // array untouched, yet still returns S_OK.
-                if (count <= collection.Count)
+                // The whole list is copied from index 0, and only when the caller's array can hold
+                // every stored entry.
+                if (count >= collection.Count)
                     collection.CopyTo((Array)objects, (int)0);
             }
             return VSConstants.S_OK;
@@ -292,10 +291,10 @@ namespace DslEditorPowerToy.Controls.Languages
         private void OnDocViewSelectionChanged(object sender, EventArgs e)
         {
             // The document view is itself the selection service, so changes from it are reported
-            // as ActiveView.
+            // as Diagram.
             ISelectionService selectionService = _docView;
             if (null != selectionService)
-                this.OnSelectionChanged(new SelectionProvider(selectionService), SelectionChangeSource.ActiveView);
+                this.OnSelectionChanged(new SelectionProvider(selectionService), SelectionChangeSource.Diagram);
         }
 
         private void OnMonitorSelectionSeviceSelectionChanged(object sender, MonitorSelectionEventArgs e)
@@ -305,12 +304,12 @@ namespace DslEditorPowerToy.Controls.Languages
             // An ISelectionService is preferred; an ISelectionContainer is wrapped only when the
             // service is absent. If neither is present, no notification is raised.
             if (null != selectionService)
-                this.OnSelectionChanged(new SelectionProvider(selectionService), SelectionChangeSource.OutsideView);
+                this.OnSelectionChanged(new SelectionProvider(selectionService), SelectionChangeSource.Environment);
             else
             {
                 ISelectionContainer selectionContainer = e.NewValue as ISelectionContainer;
                 if (null != selectionContainer)
-                    this.OnSelectionChanged(new SelectionProvider(selectionContainer), SelectionChangeSource.OutsideView);
+                    this.OnSelectionChanged(new SelectionProvider(selectionContainer), SelectionChangeSource.Environment);
             }
         }
 
@@ -423,9 +422,6 @@ namespace DslEditorPowerToy.Controls.Languages
         public SelectionChangeSource Source { get { return _source; } }
 
         private ISelectionProvider _provider = null;
-        /// <summary>
-        /// Unknown is only the field default; the constructor always overwrites it.
-        /// </summary>
-        private SelectionChangeSource _source = SelectionChangeSource.Unknown;
+        private SelectionChangeSource _source;
     }
 }

@@ -79,12 +79,24 @@ namespace ControlsExample
 	public class NotesEditorDefinition : ExampleEditorDefinition
 	{
 		public NotesEditorDefinition() : base(new Guid("6F1B0B0E-2C1D-4C59-9E4B-1F6A1C2F0002"), "Notes") { }
-		protected override Control CreateControl()
+		protected override Control CreateControl() { return new NotesView(); }
+	}
+
+	/// <summary>
+	/// A view that is no selection service; it shows the selection changes it is told of.
+	/// </summary>
+	public class NotesView : TextBox, IMonitorSelection
+	{
+		public NotesView()
 		{
-			TextBox textBox = new TextBox();
-			textBox.Multiline = true;
-			textBox.Text = "A view that is not a selection service.";
-			return textBox;
+			Multiline = true;
+			Text = "A view that is not a selection service.";
+		}
+
+		public void NotifySelectionChanged(ISelectionProvider selectionProvider, SelectionChangeSource source)
+		{
+			Text = string.Format("{0} selection: {1} ({2} selected)", source, selectionProvider.PrimarySelection, selectionProvider.SelectionCount);
+			Console.WriteLine("Notes view told: {0}", Text);
 		}
 	}
 
