@@ -492,7 +492,7 @@ namespace DslEditorPowerToy.Languages.EditorConfiguration
 				else if(!File.Exists(this.ToolWindowBitmapsFile))
 				{
 					context.LogError(
-						Resources.DomainToolWindowBitmapsNotExist,
+						string.Format(Resources.DomainToolWindowBitmapsNotExist, this.ToolWindowBitmapsFile),
 						Resources.Class_DomainToolWindowBitmapsNotExist,
 						this);
 				}

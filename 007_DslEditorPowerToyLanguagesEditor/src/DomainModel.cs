@@ -573,7 +573,7 @@ namespace DslEditorPowerToy.Languages.EditorConfiguration
 			// relative path is resolved against the process's current directory.
 			if (!string.IsNullOrEmpty(Icon) && !System.IO.File.Exists(Icon))
 			{
-				context.LogError(string.Format(Resources.EditorIconNotExist, Caption), Resources.Class_EditorIconNotExist, this);
+				context.LogError(string.Format(Resources.EditorIconNotExist, Icon), Resources.Class_EditorIconNotExist, this);
 			}
 		}
 		#endregion
