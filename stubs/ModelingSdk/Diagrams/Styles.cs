@@ -234,16 +234,12 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			Left
 		}
 
-		private readonly Dictionary<Edge, double> anchors = new Dictionary<Edge, double>();
-
 		public void SetTopAnchor(Edge edge, double offset)
 		{
-			this.anchors[Edge.Top] = offset;
 		}
 
 		public void SetLeftAnchor(Edge edge, double offset)
 		{
-			this.anchors[Edge.Left] = offset;
 		}
 
 		public int MinimumHeightInLines { get; set; }
@@ -390,13 +386,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public ShapeDecorator(ShapeField field, ShapeDecoratorPosition position, PointD offset)
 			: base(field)
 		{
-			this.Position = position;
-			this.Offset = offset;
 		}
-
-		public ShapeDecoratorPosition Position { get; private set; }
-
-		public PointD Offset { get; private set; }
 	}
 
 	public class AssociatedPropertyInfo
@@ -444,10 +434,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public ModelingToolboxItem(string id, int position, string displayName, Bitmap bitmap, string tabNameId, string tabName, string contextSensitiveHelpKeyword, string description, ElementGroupPrototype prototype, ICollection filter)
 		{
 			this.Id = id;
-			this.Position = position;
 			this.DisplayName = displayName;
 			this.Bitmap = bitmap;
-			this.TabNameId = tabNameId;
 			this.TabName = tabName;
 			this.Description = description;
 			this.Prototype = prototype;
@@ -455,10 +443,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		}
 
 		public string Id { get; private set; }
-
-		public int Position { get; private set; }
-
-		public string TabNameId { get; private set; }
 
 		public string TabName { get; private set; }
 

@@ -12,23 +12,16 @@ namespace Microsoft.VisualStudio.Modeling
 	/// </summary>
 	public abstract class DomainModel
 	{
-		private readonly Store store;
 		private readonly Guid id;
 
 		protected DomainModel(Store store, Guid id)
 		{
-			this.store = store;
 			this.id = id;
 		}
 
 		public Guid Id
 		{
 			get { return this.id; }
-		}
-
-		public Store Store
-		{
-			get { return this.store; }
 		}
 
 		public virtual ResourceManager ResourceManager
@@ -252,7 +245,7 @@ namespace Microsoft.VisualStudio.Modeling
 
 		public DomainModelInfo DomainModel { get; private set; }
 
-		public DomainClassInfo BaseDomainClass
+		internal DomainClassInfo BaseDomainClass
 		{
 			get { return this.directory.BaseClassOf(this.ImplementationClass); }
 		}

@@ -3,6 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
+[assembly: CLSCompliant(true)]
+
 namespace Microsoft.VisualStudio.Modeling
 {
 	/// <summary>

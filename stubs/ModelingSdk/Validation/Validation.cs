@@ -79,13 +79,10 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 	{
 		private readonly ValidationController controller;
 
-		internal ValidationContext(ValidationController controller, ValidationCategories categories)
+		internal ValidationContext(ValidationController controller)
 		{
 			this.controller = controller;
-			this.Categories = categories;
 		}
-
-		public ValidationCategories Categories { get; private set; }
 
 		public void LogError(string description, string code, params ModelElement[] elements)
 		{
@@ -155,7 +152,7 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 		public bool Validate(Partition partition, ValidationCategories categories)
 		{
 			int errors = this.ErrorMessages.Count;
-			ValidationContext context = new ValidationContext(this, categories);
+			ValidationContext context = new ValidationContext(this);
 			foreach (ModelElement element in new List<ModelElement>(partition.Store.ElementDirectory.AllElements))
 			{
 				ValidationStateAttribute state = (ValidationStateAttribute)Attribute.GetCustomAttribute(element.GetType(), typeof(ValidationStateAttribute), true);
