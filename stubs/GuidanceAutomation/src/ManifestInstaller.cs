@@ -1,6 +1,7 @@
 // Stand-in for the guidance automation framework's setup installer, which registers a guidance package with the host.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Configuration.Install;
 using System.IO;
 using System.Xml;
@@ -53,9 +54,9 @@ namespace Microsoft.Practices.RecipeFramework
 			return Path.Combine(folder, manifest.DocumentElement.GetAttribute("Name") + ".xml");
 		}
 
-		ArrayList LoadManifests()
+		List<XmlDocument> LoadManifests()
 		{
-			ArrayList manifests = new ArrayList();
+			List<XmlDocument> manifests = new List<XmlDocument>();
 			string basePath = Path.GetDirectoryName(GetType().Assembly.Location);
 			foreach (string file in Directory.GetFiles(basePath, "*.xml"))
 			{
