@@ -35,6 +35,8 @@ namespace VisualStudio.Dte
 			return _toolWindows.Panes.Find(name);
 		}
 
+		#region Members no job reaches
+
 		public string Name { get { throw new NotImplementedException(); } }
 		public string FileName { get { throw new NotImplementedException(); } }
 		public string Version { get { throw new NotImplementedException(); } }
@@ -80,6 +82,8 @@ namespace VisualStudio.Dte
 		public wizardResult LaunchWizard(string VSZFile, ref object[] ContextParams) { throw new NotImplementedException(); }
 		public string SatelliteDllPath(string Path, string Name) { throw new NotImplementedException(); }
 		public uint GetThemeColor(vsThemeColors Element) { throw new NotImplementedException(); }
+
+		#endregion
 	}
 
 	/// <summary>
@@ -91,6 +95,8 @@ namespace VisualStudio.Dte
 
 		public string Text { get { return _text; } set { _text = value; } }
 
+		#region Members no job reaches
+
 		public DTE DTE { get { throw new NotImplementedException(); } }
 		public DTE Parent { get { throw new NotImplementedException(); } }
 		public void Clear() { throw new NotImplementedException(); }
@@ -100,6 +106,8 @@ namespace VisualStudio.Dte
 		public void SetLineColumnCharacter(int Line, int Column, int Character) { throw new NotImplementedException(); }
 		public void Highlight(bool Highlight) { throw new NotImplementedException(); }
 		public bool ShowTextUpdates(bool TextUpdates) { throw new NotImplementedException(); }
+
+		#endregion
 	}
 
 	public class OutputWindowTools : ToolWindows, OutputWindow
@@ -110,6 +118,8 @@ namespace VisualStudio.Dte
 
 		public OutputWindowPanes OutputWindowPanes { get { return Panes; } }
 
+		#region Members no job reaches
+
 		public ToolBox ToolBox { get { throw new NotImplementedException(); } }
 		public CommandWindow CommandWindow { get { throw new NotImplementedException(); } }
 		public UIHierarchy SolutionExplorer { get { throw new NotImplementedException(); } }
@@ -119,6 +129,8 @@ namespace VisualStudio.Dte
 		public Window Parent { get { throw new NotImplementedException(); } }
 		public OutputWindowPane ActivePane { get { throw new NotImplementedException(); } }
 		public DTE DTE { get { throw new NotImplementedException(); } }
+
+		#endregion
 	}
 
 	public class OutputPanes : OutputWindowPanes
@@ -142,10 +154,14 @@ namespace VisualStudio.Dte
 			return _panes.Find(delegate(OutputPane pane) { return name == pane.Name; });
 		}
 
+		#region Members no job reaches
+
 		public DTE DTE { get { throw new NotImplementedException(); } }
 		public OutputWindow Parent { get { throw new NotImplementedException(); } }
 		public int Count { get { throw new NotImplementedException(); } }
 		public OutputWindowPane Item(object index) { throw new NotImplementedException(); }
+
+		#endregion
 	}
 
 	/// <summary>
@@ -170,6 +186,8 @@ namespace VisualStudio.Dte
 			_text += Text;
 		}
 
+		#region Members no job reaches
+
 		public DTE DTE { get { throw new NotImplementedException(); } }
 		public OutputWindowPanes Collection { get { throw new NotImplementedException(); } }
 		public string Guid { get { throw new NotImplementedException(); } }
@@ -178,5 +196,7 @@ namespace VisualStudio.Dte
 		public void Activate() { throw new NotImplementedException(); }
 		public void Clear() { throw new NotImplementedException(); }
 		public void OutputTaskItemString(string Text, vsTaskPriority Priority, string SubCategory, vsTaskIcon Icon, string FileName, int Line, string Description, bool Force) { throw new NotImplementedException(); }
+
+		#endregion
 	}
 }

@@ -100,6 +100,8 @@ namespace VisualStudio.Dte
 			_documents.Remove(path);
 		}
 
+		#region Members no job reaches
+
 		public bool IsDirty { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
 		public Projects Collection { get { throw new NotImplementedException(); } }
 		public DTE DTE { get { throw new NotImplementedException(); } }
@@ -116,6 +118,8 @@ namespace VisualStudio.Dte
 		public void SaveAs(string NewFileName) { throw new NotImplementedException(); }
 		public void Save(string FileName) { throw new NotImplementedException(); }
 		public void Delete() { throw new NotImplementedException(); }
+
+		#endregion
 	}
 
 	/// <summary>
@@ -133,6 +137,8 @@ namespace VisualStudio.Dte
 		public Configuration ActiveConfiguration { get { return this; } }
 
 		public Properties Properties { get { return _properties; } }
+
+		#region Members no job reaches
 
 		public object Parent { get { throw new NotImplementedException(); } }
 		public int Count { get { throw new NotImplementedException(); } }
@@ -161,5 +167,7 @@ namespace VisualStudio.Dte
 		public OutputGroups OutputGroups { get { throw new NotImplementedException(); } }
 		public DTE DTE { get { throw new NotImplementedException(); } }
 		public object Object { get { throw new NotImplementedException(); } }
+
+		#endregion
 	}
 }

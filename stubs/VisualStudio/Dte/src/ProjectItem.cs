@@ -49,6 +49,8 @@ namespace VisualStudio.Dte
 			return new DiskItem(_project, path, false);
 		}
 
+		#region Members no job reaches
+
 		public object Parent { get { throw new NotImplementedException(); } }
 		public int Count { get { throw new NotImplementedException(); } }
 		public DTE DTE { get { throw new NotImplementedException(); } }
@@ -59,6 +61,8 @@ namespace VisualStudio.Dte
 		public ProjectItem AddFromTemplate(string FileName, string Name) { throw new NotImplementedException(); }
 		public ProjectItem AddFromDirectory(string Directory) { throw new NotImplementedException(); }
 		public ProjectItem AddFolder(string Name, string Kind) { throw new NotImplementedException(); }
+
+		#endregion
 	}
 
 	public class DiskItem : ProjectItem
@@ -120,6 +124,8 @@ namespace VisualStudio.Dte
 				File.Delete(_path);
 		}
 
+		#region Members no job reaches
+
 		public bool IsDirty { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
 		public string get_FileNames(short index) { throw new NotImplementedException(); }
 		public short FileCount { get { throw new NotImplementedException(); } }
@@ -139,6 +145,8 @@ namespace VisualStudio.Dte
 		public void Remove() { throw new NotImplementedException(); }
 		public void ExpandView() { throw new NotImplementedException(); }
 		public void Save(string FileName) { throw new NotImplementedException(); }
+
+		#endregion
 	}
 
 	/// <summary>
@@ -162,11 +170,15 @@ namespace VisualStudio.Dte
 			return property;
 		}
 
+		#region Members no job reaches
+
 		public object Application { get { throw new NotImplementedException(); } }
 		public object Parent { get { throw new NotImplementedException(); } }
 		public int Count { get { throw new NotImplementedException(); } }
 		public DTE DTE { get { throw new NotImplementedException(); } }
 		public IEnumerator GetEnumerator() { throw new NotImplementedException(); }
+
+		#endregion
 	}
 
 	public class NamedProperty : Property
@@ -184,6 +196,8 @@ namespace VisualStudio.Dte
 
 		public object Value { get { return _value; } set { _value = value; } }
 
+		#region Members no job reaches
+
 		public object get_IndexedValue(object Index1, object Index2, object Index3, object Index4) { throw new NotImplementedException(); }
 		public void set_IndexedValue(object Index1, object Index2, object Index3, object Index4, object value) { throw new NotImplementedException(); }
 		public short NumIndices { get { throw new NotImplementedException(); } }
@@ -193,5 +207,7 @@ namespace VisualStudio.Dte
 		public object Object { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
 		public DTE DTE { get { throw new NotImplementedException(); } }
 		public void let_Value(object lppvReturn) { throw new NotImplementedException(); }
+
+		#endregion
 	}
 }

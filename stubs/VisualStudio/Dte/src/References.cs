@@ -37,6 +37,8 @@ namespace VisualStudio.Dte
 			return null;
 		}
 
+		#region Members no job reaches
+
 		public BuildManager BuildManager { get { throw new NotImplementedException(); } }
 		public Project Project { get { throw new NotImplementedException(); } }
 		public ProjectItem WebReferencesFolder { get { throw new NotImplementedException(); } }
@@ -60,6 +62,8 @@ namespace VisualStudio.Dte
 		public Reference AddActiveX(string bstrTypeLibGuid, int lMajorVer, int lMinorVer, int lLocaleId, string bstrWrapperTool) { throw new NotImplementedException(); }
 		public Reference AddProject(Project pProject) { throw new NotImplementedException(); }
 		public DTE DTE { get { throw new NotImplementedException(); } }
+
+		#endregion
 	}
 
 	/// <summary>
@@ -119,6 +123,8 @@ namespace VisualStudio.Dte
 			_element.OwnerDocument.Save(_fileName);
 		}
 
+		#region Members no job reaches
+
 		public DTE DTE { get { throw new NotImplementedException(); } }
 		public References Collection { get { throw new NotImplementedException(); } }
 		public Project ContainingProject { get { throw new NotImplementedException(); } }
@@ -139,5 +145,7 @@ namespace VisualStudio.Dte
 		public string ExtenderCATID { get { throw new NotImplementedException(); } }
 		public string PublicKeyToken { get { throw new NotImplementedException(); } }
 		public string Version { get { throw new NotImplementedException(); } }
+
+		#endregion
 	}
 }

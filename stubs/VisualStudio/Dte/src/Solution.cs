@@ -42,6 +42,8 @@ namespace VisualStudio.Dte
 			return (DiskProject)_projects.Find(delegate(Project project) { return name == project.Name; });
 		}
 
+		#region Members no job reaches
+
 		public DTE DTE { get { throw new NotImplementedException(); } }
 		public DTE Parent { get { throw new NotImplementedException(); } }
 		public int Count { get { throw new NotImplementedException(); } }
@@ -69,5 +71,7 @@ namespace VisualStudio.Dte
 		public ProjectItem FindProjectItem(string FileName) { throw new NotImplementedException(); }
 		public string ProjectItemsTemplatePath(string ProjectKind) { throw new NotImplementedException(); }
 		public string Kind { get { throw new NotImplementedException(); } }
+
+		#endregion
 	}
 }

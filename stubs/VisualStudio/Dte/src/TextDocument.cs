@@ -61,6 +61,8 @@ namespace VisualStudio.Dte
 			}
 		}
 
+		#region Members no job reaches
+
 		public DTE DTE { get { throw new NotImplementedException(); } }
 		public string Kind { get { throw new NotImplementedException(); } }
 		public Documents Collection { get { throw new NotImplementedException(); } }
@@ -88,6 +90,8 @@ namespace VisualStudio.Dte
 		public void ClearBookmarks() { throw new NotImplementedException(); }
 		public bool MarkText(string Pattern, int Flags) { throw new NotImplementedException(); }
 		public bool ReplaceText(string FindText, string ReplaceText, int Flags) { throw new NotImplementedException(); }
+
+		#endregion
 	}
 
 	public class TextBuffer : TextDocument
@@ -107,6 +111,8 @@ namespace VisualStudio.Dte
 			return new TextEditPoint(_document, (null == TextPoint) ? 0 : TextPoint.AbsoluteCharOffset - 1);
 		}
 
+		#region Members no job reaches
+
 		public DTE DTE { get { throw new NotImplementedException(); } }
 		public Document Parent { get { throw new NotImplementedException(); } }
 		public TextSelection Selection { get { throw new NotImplementedException(); } }
@@ -121,6 +127,8 @@ namespace VisualStudio.Dte
 		public bool ReplacePattern(string Pattern, string Replace, int vsFindOptionsValue, ref TextRanges Tags) { throw new NotImplementedException(); }
 		public bool ReplaceText(string FindText, string ReplaceText, int vsFindOptionsValue) { throw new NotImplementedException(); }
 		public void PrintOut() { throw new NotImplementedException(); }
+
+		#endregion
 	}
 
 	/// <summary>
@@ -197,6 +205,8 @@ namespace VisualStudio.Dte
 			_document.Delete(Index, (int)PointOrCount);
 		}
 
+		#region Members no job reaches
+
 		public DTE DTE { get { throw new NotImplementedException(); } }
 		public TextDocument Parent { get { throw new NotImplementedException(); } }
 		public int LineCharOffset { get { throw new NotImplementedException(); } }
@@ -244,5 +254,7 @@ namespace VisualStudio.Dte
 		public void ChangeCase(object PointOrCount, vsCaseOptions How) { throw new NotImplementedException(); }
 		public void DeleteWhitespace(vsWhitespaceOptions Direction) { throw new NotImplementedException(); }
 		public void InsertNewLine(int Count) { throw new NotImplementedException(); }
+
+		#endregion
 	}
 }
