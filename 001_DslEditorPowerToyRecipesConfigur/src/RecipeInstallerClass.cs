@@ -7,7 +7,6 @@ namespace DslEditorPowerToy.Recipes.Configuration.Installers
     /// Hidden from the designer toolbox; the class exists only for setup-time registration.
     /// </summary>
     [ToolboxItem(false)]
-    [RunInstaller(true)]
     public class RecipeInstallerClass : ManifestInstaller
     {
         /// <summary>

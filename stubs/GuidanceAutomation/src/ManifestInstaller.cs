@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Configuration.Install;
 using System.IO;
 using System.Xml;
@@ -14,6 +15,7 @@ namespace Microsoft.Practices.RecipeFramework
 	/// the host reads its packages from. That folder is the PackagesFolder parameter of the install
 	/// context, else GuidancePackages under the local application data folder. Uninstall removes them.
 	/// </summary>
+	[RunInstaller(true)]
 	public class ManifestInstaller : Installer
 	{
 		public override void Install(IDictionary stateSaver)
