@@ -16,6 +16,9 @@ namespace Microsoft.VisualStudio.Modeling
 		Warning
 	}
 
+	/// <summary>
+	/// A problem met while reading or writing a file, and where in the file it was met.
+	/// </summary>
 	public class SerializationMessage
 	{
 		public SerializationMessage(SerializationMessageKind kind, string message, string location, int line, int column)
@@ -45,7 +48,7 @@ namespace Microsoft.VisualStudio.Modeling
 	{
 		private readonly List<SerializationMessage> messages = new List<SerializationMessage>();
 
-		public bool Failed { get; set; }
+		public bool Failed { get; private set; }
 
 		public void AddMessage(SerializationMessage message)
 		{
@@ -75,6 +78,9 @@ namespace Microsoft.VisualStudio.Modeling
 		public SerializationResult SerializationResult { get; private set; }
 	}
 
+	/// <summary>
+	/// What a load or save of one file works with: the serializers, the file and the result.
+	/// </summary>
 	public class SerializationContext
 	{
 		public SerializationContext(DomainXmlSerializerDirectory directory, string location, SerializationResult result)
@@ -100,6 +106,9 @@ namespace Microsoft.VisualStudio.Modeling
 			return (T)TypeDescriptor.GetConverter(typeof(T)).ConvertFromInvariantString(value);
 		}
 
+		/// <summary>
+		/// Converts the text of an attribute to a value; false when the text is no value of the type.
+		/// </summary>
 		public static bool TryGetValue<T>(string value, out T result)
 		{
 			try
@@ -114,24 +123,47 @@ namespace Microsoft.VisualStudio.Modeling
 			}
 		}
 
+		/// <summary>
+		/// The text of a value as XML writes it (a Boolean as "true" or "false").
+		/// </summary>
 		public static string GetString<T>(SerializationContext serializationContext, T value)
 		{
+			if (value is bool)
+				return XmlConvert.ToString((bool)(object)value);
 			return TypeDescriptor.GetConverter(typeof(T)).ConvertToInvariantString(value);
 		}
 
+		/// <summary>
+		/// The reader has already replaced the entities of an attribute, so the text is kept as it is.
+		/// </summary>
 		public static string UnescapeXmlString(string value)
 		{
 			return value;
 		}
 
+		/// <summary>
+		/// Moves from an element's start tag to its first child element, or to its end tag when it has none.
+		/// </summary>
 		public static void SkipToFirstChild(XmlReader reader)
 		{
-			throw new NotImplementedException();
+			reader.Read();
+			MoveToElementOrEndElement(reader);
 		}
 
+		/// <summary>
+		/// Moves past the current element with all it holds (or past the current end tag) to the next
+		/// element or end tag.
+		/// </summary>
 		public static void Skip(XmlReader reader)
 		{
-			throw new NotImplementedException();
+			reader.Skip();
+			MoveToElementOrEndElement(reader);
+		}
+
+		private static void MoveToElementOrEndElement(XmlReader reader)
+		{
+			while (!reader.EOF && XmlNodeType.Element != reader.NodeType && XmlNodeType.EndElement != reader.NodeType)
+				reader.Read();
 		}
 
 		/// <summary>
@@ -144,12 +176,18 @@ namespace Microsoft.VisualStudio.Modeling
 
 		public static void AddMessage(SerializationContext serializationContext, SerializationMessageKind kind, Exception exception)
 		{
-			serializationContext.Result.AddMessage(new SerializationMessage(kind, exception.Message, serializationContext.Location, 0, 0));
+			XmlException xmlException = exception as XmlException;
+			serializationContext.Result.AddMessage(new SerializationMessage(kind, exception.Message, serializationContext.Location,
+				null == xmlException ? 0 : xmlException.LineNumber, null == xmlException ? 0 : xmlException.LinePosition));
 		}
 
+		/// <summary>
+		/// Adds a message of a validation run to the result: an error fails it.
+		/// </summary>
 		public static void AddValidationMessage(SerializationResult serializationResult, ValidationMessage validationMessage)
 		{
-			throw new NotImplementedException();
+			SerializationMessageKind kind = ValidationMessageKind.Error == validationMessage.Kind ? SerializationMessageKind.Error : SerializationMessageKind.Warning;
+			serializationResult.AddMessage(new SerializationMessage(kind, validationMessage.Description, null, 0, 0));
 		}
 	}
 
@@ -166,7 +204,8 @@ namespace Microsoft.VisualStudio.Modeling
 	}
 
 	/// <summary>
-	/// Reads and writes one domain class as XML.
+	/// Reads and writes one domain class as XML. The members here are those of a class with no XML
+	/// form of its own; each domain class's serializer overrides them.
 	/// </summary>
 	public abstract class DomainClassXmlSerializer
 	{
@@ -191,37 +230,35 @@ namespace Microsoft.VisualStudio.Modeling
 
 		public virtual void Read(SerializationContext serializationContext, ModelElement element, XmlReader reader)
 		{
-			throw new NotImplementedException();
+			SerializationUtilities.Skip(reader);
 		}
 
 		public virtual ModelElement TryCreateInstance(SerializationContext serializationContext, XmlReader reader, Partition partition)
 		{
-			throw new NotImplementedException();
+			return null;
 		}
 
 		protected virtual ModelElement CreateInstance(SerializationContext serializationContext, XmlReader reader, Partition partition)
 		{
-			throw new NotImplementedException();
+			return null;
 		}
 
 		public virtual Moniker TryCreateMonikerInstance(SerializationContext serializationContext, XmlReader reader, ModelElement sourceRolePlayer, Guid relDomainClassId, Partition partition)
 		{
-			throw new NotImplementedException();
+			return null;
 		}
 
 		protected virtual Moniker CreateMonikerInstance(SerializationContext serializationContext, XmlReader reader, ModelElement sourceRolePlayer, Guid relDomainClassId, Partition partition)
 		{
-			throw new NotImplementedException();
+			return null;
 		}
 
 		public virtual void WriteMoniker(SerializationContext serializationContext, ModelElement element, XmlWriter writer, ModelElement sourceRolePlayer, DomainRelationshipXmlSerializer relSerializer)
 		{
-			throw new NotImplementedException();
 		}
 
 		public virtual void Write(SerializationContext serializationContext, ModelElement element, XmlWriter writer, RootElementSettings rootElementSettings)
 		{
-			throw new NotImplementedException();
 		}
 
 		public void Write(SerializationContext serializationContext, ModelElement element, XmlWriter writer)
@@ -290,6 +327,14 @@ namespace Microsoft.VisualStudio.Modeling
 			DomainClassXmlSerializer serializer;
 			this.serializers.TryGetValue(domainClassId, out serializer);
 			return serializer;
+		}
+
+		/// <summary>
+		/// The serializers, by the id of the domain class each one is for.
+		/// </summary>
+		internal IEnumerable<KeyValuePair<Guid, DomainClassXmlSerializer>> Serializers
+		{
+			get { return this.serializers; }
 		}
 	}
 }

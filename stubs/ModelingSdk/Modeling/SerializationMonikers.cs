@@ -61,11 +61,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public int Line { get; set; }
 
 		public int Column { get; set; }
-
-		public override string ToString()
-		{
-			return this.Key.MonikerName;
-		}
 	}
 
 	public class AmbiguousMonikerException : Exception
@@ -125,6 +120,31 @@ namespace Microsoft.VisualStudio.Modeling
 			if (this.elements.TryGetValue(key, out existing) && existing != element)
 				throw new AmbiguousMonikerException(moniker, existing);
 			this.elements[key] = element;
+		}
+
+		/// <summary>
+		/// The one element of the moniker's domain class (or a class derived from it) in the store
+		/// whose qualified name is the moniker's; null when there is none, or more than one, each
+		/// told to the handler for that case.
+		/// </summary>
+		internal ModelElement Resolve(Moniker moniker)
+		{
+			ModelElement found = null;
+			foreach (ModelElement element in this.store.ElementDirectory.AllElements)
+			{
+				DomainClassInfo domainClass = element.GetDomainClass();
+				if (!domainClass.IsDerivedFrom(moniker.Key.DomainClassId) || !CanBeMonikerized(domainClass) || moniker.Key.MonikerName != CalculateQualifiedName(element))
+					continue;
+				if (null != found)
+				{
+					OnAmbiguousMoniker(this.SerializationContext, moniker.Key.MonikerName, found, element);
+					return null;
+				}
+				found = element;
+			}
+			if (null == found)
+				OnUnresolvedMoniker(null == this.SerializationContext ? null : this.SerializationContext.Result, moniker);
+			return found;
 		}
 
 		protected virtual void OnUnresolvedMoniker(SerializationResult serializationResult, Moniker moniker)
