@@ -213,16 +213,19 @@ namespace DslEditorPowerToy.Languages.Serialization.Tests
 		}
 
 		[Fact]
-		public void LoadValidationRunsTheLoadRulesOnly()
+		public void LoadDropsOrphanShapesAndRunsOnlyTheLoadRules()
 		{
 			SerializationResult result = new SerializationResult();
 			ValidationController controller = new ValidationController();
-			DslDomain domain = Load(result, WriteFile("<dslDomain><dslEditors><dslEditor Id='" + GridId + "' caption='' /></dslEditors></dslDomain>",
-				"<minimalLanguageDiagram><nestedChildShapes><dslEditorShape><dslEditorMoniker Id='" + GridId + "' /></dslEditorShape></nestedChildShapes></minimalLanguageDiagram>"), controller);
+			string orphan = Guid.NewGuid().ToString();
+			DslDomain domain = Load(result, WriteFile("<dslDomain Id='" + ListId + "'><dslEditors><dslEditor Id='" + GridId + "' caption='' /></dslEditors></dslDomain>",
+				"<minimalLanguageDiagram><nestedChildShapes><dslEditorShape Id='" + orphan + "' /></nestedChildShapes></minimalLanguageDiagram>"), controller);
 
-			Assert.False(result.Failed, Messages(result));
+			Assert.Equal("", Messages(result));
 			Assert.Empty(controller.ValidationMessages);
-			Assert.Equal(2, this.store.ElementDirectory.FindElements<ShapeElement>().Count);
+			ShapeElement shape = this.store.ElementDirectory.FindElements<DslEditorShape>().Single();
+			Assert.Same(domain.DslEditors.Single(), shape.ModelElement);
+			Assert.NotEqual(new Guid(orphan), shape.Id);
 			Assert.False(controller.Validate(domain.Partition, ValidationCategories.Open));
 			Assert.Contains(controller.ValidationMessages, m => m.Description.StartsWith("This editor does not have a caption."));
 		}
