@@ -12,7 +12,7 @@ namespace DslEditorPowerToy.Controls.Languages.Tests
 {
 	public class TestDocView : ModelingDocView
 	{
-		public TestDocView(IServiceProvider serviceProvider) : base(serviceProvider) { }
+		public TestDocView(IServiceProvider serviceProvider) : base(null, serviceProvider) { }
 	}
 
 	public class DerivedDocView : TestDocView

@@ -1,5 +1,5 @@
-// Stand-in for the DSL modeling SDK's ModelingDocView: a document view that is its own selection service and hands
-// service requests on to its host.
+// Stand-in for the DSL modeling SDK's ModelingDocView: a view on document data that is its own selection service and
+// hands service requests on to its host.
 using System;
 using System.Collections;
 using System.ComponentModel.Design;
@@ -8,12 +8,19 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 {
 	public abstract class ModelingDocView : IServiceProvider, ISelectionService
 	{
+		private readonly ModelingDocData _docData;
 		private readonly IServiceProvider _serviceProvider;
 		private readonly ArrayList _selection = new ArrayList();
 
-		protected ModelingDocView(IServiceProvider serviceProvider)
+		protected ModelingDocView(ModelingDocData docData, IServiceProvider serviceProvider)
 		{
+			_docData = docData;
 			_serviceProvider = serviceProvider;
+		}
+
+		public ModelingDocData DocData
+		{
+			get { return _docData; }
 		}
 
 		public event EventHandler SelectionChanged;
@@ -50,6 +57,19 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			_selection.Clear();
 			if (null != components) _selection.AddRange(components);
 			OnSelectionChanged(EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// Called once the document data has loaded; false keeps the view from being shown.
+		/// </summary>
+		protected virtual bool LoadView()
+		{
+			return true;
+		}
+
+		internal bool LoadViewForHost()
+		{
+			return LoadView();
 		}
 
 		protected virtual void OnSelectionChanged(EventArgs e)
