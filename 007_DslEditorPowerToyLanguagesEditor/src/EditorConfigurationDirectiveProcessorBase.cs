@@ -292,7 +292,13 @@ namespace DslEditorPowerToy.Languages.EditorConfiguration
 				{
 					// Output encoding follows the model file's encoding; the check skips this when
 					// the resolved path is empty or the file does not exist.
-					this.Host.SetOutputEncoding(EncodingHelper.GetEncoding(fileNameAttributeValue), false);
+					// The reader takes the encoding from the file's byte order mark (UTF-8 without
+					// one): Mono.TextTemplating's EncodingHelper.GetEncoding only throws.
+					using (StreamReader reader = new StreamReader(fileNameAttributeValue, true))
+					{
+						reader.Peek();
+						this.Host.SetOutputEncoding(reader.CurrentEncoding, false);
+					}
 				}
 					
 				
@@ -482,7 +488,7 @@ namespace DslEditorPowerToy.Languages.EditorConfiguration
 		[SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling", Justification = "This is an auto generated class.")]
 		public override string[] GetImportsForProcessingRun()
 		{
-			List<string> imports = new List<string>(base.GetImportsForProcessingRun());
+			List<string> imports = new List<string>(base.GetImportsForProcessingRun() ?? new string[0]);
 			imports.Add("Microsoft.VisualStudio.Modeling");
 			imports.Add("System.CodeDom.Compiler");
 			imports.Add("DslEditorPowerToy.Languages.EditorConfiguration");
@@ -496,7 +502,7 @@ namespace DslEditorPowerToy.Languages.EditorConfiguration
 		/// <returns>An array of references assemblies.</returns>
 		public override string[] GetReferencesForProcessingRun()
 		{
-			List<string> references = new List<string>(base.GetReferencesForProcessingRun());
+			List<string> references = new List<string>(base.GetReferencesForProcessingRun() ?? new string[0]);
 			// The assembly holding this processor is referenced so the generated code can use
 			// DslDomain and the serialization helper.
 			references.Add(this.GetType().Assembly.Location);
