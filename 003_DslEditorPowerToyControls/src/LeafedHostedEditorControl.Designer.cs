@@ -78,9 +78,9 @@ namespace DslEditorPowerToy.Controls
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-			this.Controls.Add(this.toolbar);
 			this.Controls.Add(this.hostPanel);
 			this.Controls.Add(this.emptyLabel);
+			this.Controls.Add(this.toolbar);
 			this.Name = "LeafedEditorHost";
 			this.Size = new System.Drawing.Size(415, 304);
 			this.toolbar.ResumeLayout(false);

@@ -119,6 +119,9 @@ namespace DslEditorPowerToy.Controls.Tests
 			Assert.True(toolbar.Visible);
 			Assert.Equal(list, toolbar.Items[1].Visible);
 			Assert.Equal(buttons, toolbar.Items[2].Visible);
+			Control view = host.CurrentEditor.Control;
+			Rectangle viewBounds = host.RectangleToClient(view.RectangleToScreen(view.ClientRectangle));
+			Assert.False(viewBounds.IntersectsWith(host.RectangleToClient(toolbar.RectangleToScreen(toolbar.ClientRectangle))));
 		}
 
 		[Fact]
