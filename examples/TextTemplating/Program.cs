@@ -24,8 +24,8 @@ namespace TextTemplating
 				Console.Error.WriteLine("{0}({1}): {2} {3}", error.FileName, error.Line, error.IsWarning ? "warning" : "error", error.ErrorText);
 			if (!succeeded)
 				return 1;
-			Console.WriteLine("Wrote {0}:", output);
-			Console.Write(File.ReadAllText(output));
+			Console.WriteLine("Wrote {0}:", generator.OutputFile);
+			Console.Write(File.ReadAllText(generator.OutputFile));
 			return 0;
 		}
 
