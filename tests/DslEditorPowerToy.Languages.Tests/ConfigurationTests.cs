@@ -9,6 +9,9 @@ using Microsoft.VisualStudio.Modeling.Diagrams;
 using Microsoft.VisualStudio.Modeling.Validation;
 using Xunit;
 
+// The generated domain model fills its static type maps on first use, as one designer thread does; the classes run in turn.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace DslEditorPowerToy.Languages.Tests
 {
 	public class ConfigurationTests
