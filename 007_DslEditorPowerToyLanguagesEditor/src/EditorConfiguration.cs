@@ -568,9 +568,10 @@ namespace DslEditorPowerToy.Languages.EditorConfiguration
 		protected override void InitializeInstanceResources()
 		{
 			base.InitializeInstanceResources();
-			// The banner is added to the ShapeFields list, which is shared statically, each time
-			// an instance initializes its resources.
-			DrawingHelper.AddBackgroundImageBanner(ShapeFields, Resources.DomainBackground);
+			// The ShapeFields list is shared statically, so only the first instance to initialize
+			// its resources adds the banner.
+			if (null == FindShapeField(ShapeFields, "Background"))
+				DrawingHelper.AddBackgroundImageBanner(ShapeFields, Resources.DomainBackground);
 		}
 		/// <summary>
 		/// Initializes the default resources of the ClassStyleSet.

@@ -91,13 +91,19 @@ namespace DslEditorPowerToy.Languages.EditorConfiguration {
 								// thrown; IO errors still propagate.
 								SerializationUtilities.AddMessage(serializationContext, SerializationMessageKind.Error, e);
 							}
+							// A failed read rolls back everything created in this transaction
+							// and drops the root, so no half-read model stays in the store.
+							if (serializationResult.Failed) {
+								modelRoot = null;
+								transaction.Rollback();
+							}
 						}
 						// Ensure that deserialization completes with a modelRoot
 						if (modelRoot == null && !serializationResult.Failed) {
 							modelRoot = CreateModelHelper(partition);
 						}
-						// Nothing rolls this transaction back, so elements created before a read
-						// error are committed too.
+						// After the rollback above the transaction is no longer active, so
+						// this guard skips committing it.
 						if (transaction.IsActive) transaction.Commit();
 					}
 					// Only validate the deserialized model if deserialization succeeded
@@ -253,8 +259,8 @@ namespace DslEditorPowerToy.Languages.EditorConfiguration {
 			}
 			// Deserialize the model first.
 			DslDomain modelRoot = LoadModel(serializationResult, modelPartition, modelFileName, schemaResolver, validationController);
-			// On a failed model load the diagram file is never opened; the returned root may be
-			// null or partly read.
+			// On a failed model load the diagram file is never opened, and the returned root is
+			// null.
 			if (serializationResult.Failed) {
 				return modelRoot;
 			}

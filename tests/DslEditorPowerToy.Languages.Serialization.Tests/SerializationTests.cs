@@ -186,7 +186,7 @@ namespace DslEditorPowerToy.Languages.Serialization.Tests
 		{
 			SerializationResult result = new SerializationResult();
 			string fileName = WriteFile(model, "<minimalLanguageDiagram />");
-			Load(result, fileName);
+			Assert.Null(Load(result, fileName));
 
 			Assert.True(result.Failed);
 			SerializationMessage error = Assert.Single(result);
@@ -194,6 +194,7 @@ namespace DslEditorPowerToy.Languages.Serialization.Tests
 			Assert.Contains(message, error.Message);
 			Assert.Equal(new[] { fileName, "1" }, new[] { error.Location, error.Line.ToString() });
 			Assert.Empty(this.store.ElementDirectory.FindElements<EditorConfigurationDiagram>());
+			Assert.Empty(this.store.ElementDirectory.FindElements<DslDomain>());
 		}
 
 		[Fact]
