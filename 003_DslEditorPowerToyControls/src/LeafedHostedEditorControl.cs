@@ -287,6 +287,9 @@ namespace DslEditorPowerToy.Controls
 			{
 				ToolStripButton tsb = sender as ToolStripButton;
 				if (tsb.Tag is HostedEditor) ActivateEditor((tsb.Tag as HostedEditor).Id);
+				// CheckOnClick unchecks the active editor's button when it is clicked again, and
+				// ActivateEditor then changes nothing, so the buttons are re-checked here.
+				SyncEditorControls();
 			}
 		}
 
@@ -410,8 +413,8 @@ namespace DslEditorPowerToy.Controls
 
 		/// <summary>
 		/// A null image gets a numbered placeholder. A given bitmap is returned as it is, and one
-		/// larger than 16x16 has its top-left part overwritten with a scaled copy of itself. Any
-		/// drawing error returns the input unchanged.
+		/// larger than 16x16 is replaced by a copy scaled to 16x16. Any drawing error returns the
+		/// input unchanged.
 		/// </summary>
 		private Bitmap EnsureIcon(Bitmap bitmap, int index)
 		{
@@ -435,12 +438,14 @@ namespace DslEditorPowerToy.Controls
 					}
 					else
 					{
-						using (Graphics graphics = Graphics.FromImage(bitmap))
+						if ((bitmap.Height > imageRect.Height) || (bitmap.Width > imageRect.Width))
 						{
-							if ((bitmap.Height > imageRect.Height) || (bitmap.Width > imageRect.Width))
+							Bitmap newBitmap = new Bitmap(imageRect.Width, imageRect.Height);
+							using (Graphics graphics = Graphics.FromImage(newBitmap))
 							{
 								graphics.DrawImage(bitmap, imageRect);
 							}
+							return newBitmap;
 						}
 					}
 					return bitmap;
