@@ -204,18 +204,21 @@ namespace DslEditorPowerToy.Installers
                 args = string.Format(DevEnv_CommandLineFormat, string.Empty);
             }
 
-            Process process = new Process();
-            process.StartInfo.FileName = devEnvPath;
-            process.StartInfo.Arguments = args;
-            process.StartInfo.UseShellExecute = false;
-            // With output redirected and never read, a child that fills the pipe buffer would
-            // block and WaitForExit would not return.
-            process.StartInfo.RedirectStandardInput = true;
-            process.StartInfo.RedirectStandardOutput = true;
-            
-            if (process.Start())
+            using (Process process = new Process())
             {
-                process.WaitForExit();
+                process.StartInfo.FileName = devEnvPath;
+                process.StartInfo.Arguments = args;
+                process.StartInfo.UseShellExecute = false;
+                // The redirected output is read to its end, so a child that fills the pipe buffer
+                // does not block before WaitForExit.
+                process.StartInfo.RedirectStandardInput = true;
+                process.StartInfo.RedirectStandardOutput = true;
+                
+                if (process.Start())
+                {
+                    process.StandardOutput.ReadToEnd();
+                    process.WaitForExit();
+                }
             }
         }
 
