@@ -106,6 +106,8 @@ namespace DslEditorPowerToy.Recipes.Actions
             // The file is copied into the item's children, and the new item is exposed through
             // NewItem for later actions.
             _newItem = _inputProjectItem.ProjectItems.AddFromFileCopy(fileName);
+            if (_open)
+                _newItem.Open(Constants.vsViewKindPrimary);
         }
 
         /// <summary>
