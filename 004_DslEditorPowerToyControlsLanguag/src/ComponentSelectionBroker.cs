@@ -339,7 +339,7 @@ namespace DslEditorPowerToy.Controls.Languages
                 if (null != ats)
                     ErrorHandler.ThrowOnFailure(ats.OnSelectChange(this));
 
-                if (null != _selectionHelpService)
+                if (null != GetSelectionHelpService())
                     this._selectionHelpService.ClearContextAttributes();
                 this.OnSelectionChanged();
             }
