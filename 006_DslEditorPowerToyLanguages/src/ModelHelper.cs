@@ -50,11 +50,11 @@ namespace DslEditorPowerToy.Languages
 			// Braces are escaped so they match literally; placeholders that differ only in case
 			// are replaced too.
 			regex = new Regex( "\\{DslName\\}", RegexOptions.IgnoreCase );
-			// The replacement text goes through Regex.Replace, so a '$' in the name is read as a
-			// substitution pattern rather than copied literally.
-			output = regex.Replace( output, dsl.Name );
+			// Each '$' in a name is doubled, so Regex.Replace copies it literally rather than
+			// reading it as a substitution pattern.
+			output = regex.Replace( output, dsl.Name.Replace( "$", "$$" ) );
 			regex = new Regex( "\\{DslDisplayName\\}", RegexOptions.IgnoreCase );
-			output = regex.Replace( output, dsl.DisplayName );
+			output = regex.Replace( output, dsl.DisplayName.Replace( "$", "$$" ) );
 			return output;
 		}
 		
