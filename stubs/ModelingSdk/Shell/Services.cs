@@ -1,4 +1,4 @@
-// Stand-in for the DSL modeling SDK's shell helpers that 002's document data calls. With no project hierarchy (a file
+// Stand-in for the DSL modeling SDK's shell helpers that the Editor Configuration document data calls. With no project hierarchy (a file
 // opened on its own) the subordinate-file calls do nothing; a message box is answered by the host's IUIService.
 using System;
 using System.Collections.Generic;
