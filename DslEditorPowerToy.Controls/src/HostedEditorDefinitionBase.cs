@@ -90,7 +90,7 @@ namespace DslEditorPowerToy.Controls
             // the image is returned unchanged.
             if (null != image)
             {
-                Rectangle rectangle = new Rectangle(0, 0, 16, 16);
+                Rectangle rectangle = new Rectangle(0, 0, LeafedHostedEditorControl.EditorImageWidth, LeafedHostedEditorControl.EditorImageHeight);
                 if ((rectangle.Right <= image.Width) && (rectangle.Bottom <= image.Height))
                 {
                     return image.Clone(rectangle, System.Drawing.Imaging.PixelFormat.Undefined);
