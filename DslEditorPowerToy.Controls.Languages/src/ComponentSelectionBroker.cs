@@ -73,11 +73,10 @@ namespace DslEditorPowerToy.Controls.Languages
             if (((flags & AllObjectsFlag) == AllObjectsFlag) ||
                 ((flags & SelectedObjectsFlag) == SelectedObjectsFlag))
             {
-                IList collection = _selectedItems;
                 // The whole list is copied from index 0, and only when the caller's array can hold
                 // every stored entry.
-                if (count >= collection.Count)
-                    collection.CopyTo((Array)objects, (int)0);
+                if (count >= _selectedItems.Count)
+                    _selectedItems.CopyTo(objects, 0);
             }
             return VSConstants.S_OK;
         }
@@ -194,7 +193,7 @@ namespace DslEditorPowerToy.Controls.Languages
                     {
                         IMonitorSelectionService monitorSelectionService = _serviceProvider.GetService(typeof(IMonitorSelectionService)) as IMonitorSelectionService;
                         if (null != monitorSelectionService)
-                            monitorSelectionService.SelectionChanged -= new EventHandler<MonitorSelectionEventArgs>(OnMonitorSelectionSeviceSelectionChanged);
+                            monitorSelectionService.SelectionChanged -= new EventHandler<MonitorSelectionEventArgs>(OnMonitorSelectionServiceSelectionChanged);
                     }
                 }
             }
@@ -281,7 +280,7 @@ namespace DslEditorPowerToy.Controls.Languages
             {
                 IMonitorSelectionService monitorSelectionService = _serviceProvider.GetService(typeof(IMonitorSelectionService)) as IMonitorSelectionService;
                 if (null != monitorSelectionService)
-                    monitorSelectionService.SelectionChanged += new EventHandler<MonitorSelectionEventArgs>(OnMonitorSelectionSeviceSelectionChanged);
+                    monitorSelectionService.SelectionChanged += new EventHandler<MonitorSelectionEventArgs>(OnMonitorSelectionServiceSelectionChanged);
             }
 
             if (null != _component && _component is ISelectionService)
@@ -297,7 +296,7 @@ namespace DslEditorPowerToy.Controls.Languages
                 this.OnSelectionChanged(new SelectionProvider(selectionService), SelectionChangeSource.Diagram);
         }
 
-        private void OnMonitorSelectionSeviceSelectionChanged(object sender, MonitorSelectionEventArgs e)
+        private void OnMonitorSelectionServiceSelectionChanged(object sender, MonitorSelectionEventArgs e)
         {
             // check if new value implements selection service
             ISelectionService selectionService = e.NewValue as ISelectionService;
@@ -325,9 +324,8 @@ namespace DslEditorPowerToy.Controls.Languages
                 // A null collection leaves the selection empty.
                 if (null != selectedComponents)
                 {
-                    IList collection = this._selectedItems;
                     foreach (object item in selectedComponents)
-                        collection.Add(item);
+                        this._selectedItems.Add(item);
                 }
 
                 // clear the primary selection if required to do so
@@ -335,9 +333,9 @@ namespace DslEditorPowerToy.Controls.Languages
                     _primarySelection = null;
 
                 // track the selection
-                IVsTrackSelectionEx ats = (IVsTrackSelectionEx)_serviceProvider.GetService(typeof(IVsTrackSelectionEx));
-                if (null != ats)
-                    ErrorHandler.ThrowOnFailure(ats.OnSelectChange(this));
+                IVsTrackSelectionEx trackSelection = (IVsTrackSelectionEx)_serviceProvider.GetService(typeof(IVsTrackSelectionEx));
+                if (null != trackSelection)
+                    ErrorHandler.ThrowOnFailure(trackSelection.OnSelectChange(this));
 
                 if (null != GetSelectionHelpService())
                     this._selectionHelpService.ClearContextAttributes();
@@ -348,22 +346,21 @@ namespace DslEditorPowerToy.Controls.Languages
         private bool IsSameAsCache(ICollection selectedComponents)
         {
             int count = null != selectedComponents ? selectedComponents.Count : 0;
-            // The local variable is true once a difference is found, and the result is negated. A
-            // different count is already a difference.
-            bool isSame = this._selectedItems.Count != count;
-            if (!isSame && null != selectedComponents)
+            // A different count is already a difference.
+            bool isDifferent = this._selectedItems.Count != count;
+            if (!isDifferent && null != selectedComponents)
             {
                 foreach (object item in selectedComponents)
                 {
                     // Membership is checked one way and order is ignored. With {A, B} cached, {B,
                     // A} counts as the same, and so does {A, A}, because the counts match and
                     // every item is contained.
-                    isSame = !this._selectedItems.Contains(item);
-                    if (isSame)
+                    isDifferent = !this._selectedItems.Contains(item);
+                    if (isDifferent)
                         break;
                 }
             }
-            return !isSame;
+            return !isDifferent;
         }
 
         private IHelpService GetSelectionHelpService()

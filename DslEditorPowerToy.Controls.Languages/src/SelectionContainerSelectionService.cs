@@ -5,6 +5,7 @@ namespace DslEditorPowerToy.Controls.Languages
     using System.ComponentModel.Design;
     using System.Runtime.CompilerServices;
 
+    using Microsoft.VisualStudio;
     using Microsoft.VisualStudio.Shell.Interop;
 
     /// <summary>
@@ -63,9 +64,8 @@ namespace DslEditorPowerToy.Controls.Languages
         public ICollection GetSelectedComponents()
         {
             uint count = 0;
-            // A return value of 0 is S_OK; any other result is treated as no selection rather than
-            // raised as an error.
-            if (0 == _selectionContainer.CountObjects(SelectedObjectsFlag, out count))
+            // Any result other than S_OK is treated as no selection rather than raised as an error.
+            if (VSConstants.S_OK == _selectionContainer.CountObjects(SelectedObjectsFlag, out count))
             {
                 if (count > 0)
                 {
@@ -73,7 +73,7 @@ namespace DslEditorPowerToy.Controls.Languages
                     // between the two container calls can make GetObjects fail, and null is
                     // returned.
                     object[] objects = new object[count];
-                    if (0 == _selectionContainer.GetObjects(SelectedObjectsFlag, count, objects))
+                    if (VSConstants.S_OK == _selectionContainer.GetObjects(SelectedObjectsFlag, count, objects))
                     {
                         if (null != objects)
                         {
@@ -143,7 +143,7 @@ namespace DslEditorPowerToy.Controls.Languages
                 uint count = 0;
                 // A failed count reports zero selected objects, matching GetSelectedComponents
                 // returning null in the same case.
-                if (0 == _selectionContainer.CountObjects(SelectedObjectsFlag, out count))
+                if (VSConstants.S_OK == _selectionContainer.CountObjects(SelectedObjectsFlag, out count))
                     return (int)count;
                 else
                     return 0;
