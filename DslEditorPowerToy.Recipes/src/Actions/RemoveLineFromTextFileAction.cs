@@ -124,17 +124,16 @@ namespace DslEditorPowerToy.Recipes.Actions
             try
             {
                 // Open target file, and get a TextDocument reference to the file
-                targetItem.Open("{7651A703-06E5-11D1-8EBD-00A0C90F26EA}");
-                // The GUID is passed to Open as the view kind for the item's text view.
+                targetItem.Open(Constants.vsViewKindTextView);
                 TextDocument td = targetItem.Document.Object("TextDocument") as TextDocument;
 
                 // Create an edit point at the beginning of the file
                 EditPoint ep = td.CreateEditPoint(null);
 
-                // Reference to selection start
-                EditPoint selStart = null;
+                // End of the match
+                EditPoint matchEnd = null;
                 // Ranges of the match's tagged subexpressions
-                TextRanges selEnd = null;
+                TextRanges tags = null;
 
                 // Escape the user provided expression to be sure it will be properly interpreted
                 string pattern = Regex.Escape((string)Evaluate(Regex.Unescape(_searchExpression)));
@@ -143,7 +142,7 @@ namespace DslEditorPowerToy.Recipes.Actions
                 vsFindOptions options = vsFindOptions.vsFindOptionsRegularExpression | vsFindOptions.vsFindOptionsMatchInHiddenText;
 
                 // Try finding the user provided text
-                bool foundMatch = ep.FindPattern(pattern, (int)options, ref selStart, ref selEnd);
+                bool foundMatch = ep.FindPattern(pattern, (int)options, ref matchEnd, ref tags);
 
                 // If no match found, exit
                 if (!foundMatch) return;
@@ -167,12 +166,12 @@ namespace DslEditorPowerToy.Recipes.Actions
                     }
 
                     // Move to the next match
-                    ep.MoveToAbsoluteOffset(selStart.AbsoluteCharOffset);
+                    ep.MoveToAbsoluteOffset(matchEnd.AbsoluteCharOffset);
                     // The range references are reset before each FindPattern call, which fills
                     // them through ref.
-                    selStart = null;
-                    selEnd = null;
-                    foundMatch = ep.FindPattern(pattern, (int)options, ref selStart, ref selEnd);
+                    matchEnd = null;
+                    tags = null;
+                    foundMatch = ep.FindPattern(pattern, (int)options, ref matchEnd, ref tags);
                 } while (foundMatch);
 
                 

@@ -12,10 +12,10 @@ namespace DslEditorPowerToy.Recipes.Converters
     {
         string _projectArgumentName = string.Empty;
         /// <summary>
-        /// Zero unless Configure sets ItemType. The attribute is parsed ignoring case, and an
+        /// Any unless Configure sets ItemType. The attribute is parsed ignoring case, and an
         /// unknown name makes Enum.Parse throw.
         /// </summary>
-        DteHelper.ProjectItemType _itemType = 0;
+        DteHelper.ProjectItemType _itemType = DteHelper.ProjectItemType.Any;
 
         /// <summary>
         /// Initializes a new <see cref="ProjectItemExistsConverter"/> instance.
