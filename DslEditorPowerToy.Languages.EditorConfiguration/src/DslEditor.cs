@@ -669,7 +669,6 @@ namespace DslEditorPowerToy.Languages.EditorConfiguration
 		{
 			// The base radii are kept so the top corners still follow the parent shape.
 			Microsoft.VisualStudio.Modeling.Diagrams.AreaFieldCornerRadius cornerRadius = base.GetCornerRadius(parentShape);
-			Microsoft.VisualStudio.Modeling.Diagrams.NodeShape nodeShape = parentShape as Microsoft.VisualStudio.Modeling.Diagrams.NodeShape;
 
 			// Zero radius on the bottom two corners keeps this field's bottom edge square,
 			// matching HeadStoneShapeGeometry.

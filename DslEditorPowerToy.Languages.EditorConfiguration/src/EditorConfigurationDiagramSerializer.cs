@@ -243,10 +243,10 @@ namespace DslEditorPowerToy.Languages.EditorConfiguration
 					// from XML.
 					if (!domainClassType.IsAbstract)
 					{
-						DomainClassXmlSerializer xmlInfo = serializationContext.Directory.GetSerializer(descendant.Id);
-						if (xmlInfo != null)
+						DomainClassXmlSerializer descendantSerializer = serializationContext.Directory.GetSerializer(descendant.Id);
+						if (descendantSerializer != null)
 						{
-							string xmlTagName = xmlInfo.XmlTagName;
+							string xmlTagName = descendantSerializer.XmlTagName;
 							if (!string.IsNullOrEmpty(xmlTagName))
 							{
 								// Two concrete descendants sharing a tag name would make Add throw
@@ -364,10 +364,10 @@ namespace DslEditorPowerToy.Languages.EditorConfiguration
 				{
 					// Unlike the element table, abstract descendants are not filtered out here,
 					// because only a non-empty moniker tag name is needed.
-					DomainClassXmlSerializer xmlInfo = serializationContext.Directory.GetSerializer(descendant.Id);
-					if (xmlInfo != null)
+					DomainClassXmlSerializer descendantSerializer = serializationContext.Directory.GetSerializer(descendant.Id);
+					if (descendantSerializer != null)
 					{
-						string monikerTagName = xmlInfo.MonikerTagName;
+						string monikerTagName = descendantSerializer.MonikerTagName;
 						if (!string.IsNullOrEmpty(monikerTagName))
 						{
 							Debug.Assert(!this.derivedClassMonikers.ContainsKey(monikerTagName));

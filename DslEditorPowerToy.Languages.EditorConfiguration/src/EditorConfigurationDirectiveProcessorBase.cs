@@ -238,7 +238,7 @@ namespace DslEditorPowerToy.Languages.EditorConfiguration
 			{
 				// Each name becomes a typeof expression in the generated code, so these types must
 				// resolve through the imports and references added below.
-				string[] referenceAssemblies = new string[] { "Microsoft.VisualStudio.Modeling.Diagrams.CoreDesignSurfaceDomainModel", "DslEditorPowerToy.Languages.EditorConfiguration.EditorConfigurationDomainModel", };
+				string[] domainModelTypes = new string[] { "Microsoft.VisualStudio.Modeling.Diagrams.CoreDesignSurfaceDomainModel", "DslEditorPowerToy.Languages.EditorConfiguration.EditorConfigurationDomainModel", };
 				CodeGeneratorOptions options = new CodeGeneratorOptions();
 				options.BlankLinesBetweenMembers = true;
 				options.IndentString = "    ";
@@ -247,15 +247,15 @@ namespace DslEditorPowerToy.Languages.EditorConfiguration
 				
 				using (StringWriter codeWriter = new StringWriter(codeBuffer, CultureInfo.InvariantCulture))
 				{
-					foreach(string referenceAssembly in referenceAssemblies)
+					foreach(string domainModelType in domainModelTypes)
 					{
-						CodeExpressionStatement _method = new CodeExpressionStatement(
+						CodeExpressionStatement addDomainModelStatement = new CodeExpressionStatement(
 							new CodeMethodInvokeExpression(
 								new CodeThisReferenceExpression(), "AddDomainModel",
-								new CodeTypeOfExpression(referenceAssembly)));
+								new CodeTypeOfExpression(domainModelType)));
 						// One AddDomainModel call per entry, in array order, before the store is
 						// created.
-						languageProvider.GenerateCodeFromStatement(_method, codeWriter, options);
+						languageProvider.GenerateCodeFromStatement(addDomainModelStatement, codeWriter, options);
 					}
 				}
 			}

@@ -123,16 +123,16 @@ namespace DslEditorPowerToy.Languages.EditorConfiguration
 						modelElement = shape.ModelElement;
 						if(modelElement != null)
 						{
-							string helpKeyword1 = EditorConfigurationHelpKeywordHelper.Instance.GetHelpKeyword(modelElement);
+							string elementHelpKeyword = EditorConfigurationHelpKeywordHelper.Instance.GetHelpKeyword(modelElement);
 							// The shape's own keyword wins as the F1 keyword; the keyword of the
 							// underlying element is added only as a general keyword.
 							if(string.IsNullOrEmpty(helpKeyword))
 							{
-								helpKeyword = helpKeyword1;
+								helpKeyword = elementHelpKeyword;
 							}
-							else if(!string.IsNullOrEmpty(helpKeyword1) && this.SelectionHelpService != null)
+							else if(!string.IsNullOrEmpty(elementHelpKeyword) && this.SelectionHelpService != null)
 							{
-								this.SelectionHelpService.AddContextAttribute(string.Empty, helpKeyword1, HelpKeywordType.GeneralKeyword);
+								this.SelectionHelpService.AddContextAttribute(string.Empty, elementHelpKeyword, HelpKeywordType.GeneralKeyword);
 							}
 						}
 					}

@@ -543,7 +543,7 @@ namespace DslEditorPowerToy.Languages.EditorConfiguration {
 				// reuse it.
 				IMonikerResolver currentResolver = store.FindMonikerResolver(resolver.Key);
 				if (currentResolver == null) {
-					currentResolver = (IMonikerResolver)resolver.Value;
+					currentResolver = resolver.Value;
 					store.AddMonikerResolver(resolver.Key, currentResolver);
 				}
 				SimpleMonikerResolver simpleResolver = currentResolver as SimpleMonikerResolver;
